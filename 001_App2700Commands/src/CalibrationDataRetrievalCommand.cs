@@ -99,31 +99,31 @@ namespace App2700.Commands
             string[] fields = Utility.ParseMessage(message);
             switch (mode)
             {
-                case CalibrationMode.CAL_PH:
+                case CalibrationMode.pH:
                     response = GetPhCalibrationData(fields);
                     break;
-                case CalibrationMode.CAL_MV:
+                case CalibrationMode.mV:
                     response = GetMvCalibrationData(fields);
                     break;
-                case CalibrationMode.CAL_ION:
+                case CalibrationMode.Ion:
                     response = GetIonCalibrationData(fields);
                     break;
-                case CalibrationMode.CAL_CON:
+                case CalibrationMode.Conductivity:
                     response = GetCondCalibrationData(fields);
                     break;
-                case CalibrationMode.CAL_SAL:
+                case CalibrationMode.Salinity:
                     response = GetSalinityCalibrationData(fields);
                     break;
-                case CalibrationMode.CAL_RES:
+                case CalibrationMode.Resistivity:
                     response = GetResistivityCalibrationData(fields);
                     break;
-                case CalibrationMode.CAL_TDS:
+                case CalibrationMode.TDS:
                     response = GetTDSCalibrationData(fields);
                     break;
-                case CalibrationMode.CAL_DOMGL:
+                case CalibrationMode.DOmgl:
                     response = GetDOMglCalibrationData(fields);
                     break;
-                case CalibrationMode.CAL_DOPer:
+                case CalibrationMode.DOPercent:
                     response = GetDOPercentCalibrationData(fields);
                     break;
             }

@@ -113,27 +113,27 @@ namespace App2700.Commands {
 
             // Parse according to the measurement mode
             switch (this.mode) {
-                case MeasurementMode.PH:
+                case MeasurementMode.pH:
                     deviceResponse = this.GetPhMeasurementData(fields);
                     break;
 
-                case MeasurementMode.MV:
+                case MeasurementMode.mV:
                     deviceResponse = this.GetMvMeasurementData(fields);
                     break;
 
-                case MeasurementMode.ION:
+                case MeasurementMode.Ion:
                     deviceResponse = this.GetIonMeasurementData(fields);
                     break;
 
-                case MeasurementMode.CONDUCTIVITY:
+                case MeasurementMode.Conductivity:
                     deviceResponse = this.GetCondMeasurementData(fields);
                     break;
 
-                case MeasurementMode.SALINITY:
+                case MeasurementMode.Salinity:
                     deviceResponse = this.GetSalinityMeasurementData(fields);
                     break;
 
-                case MeasurementMode.RESISTIVITY:
+                case MeasurementMode.Resistivity:
                     deviceResponse = this.GetResistivityMeasurementData(fields);
                     break;
 
@@ -141,11 +141,11 @@ namespace App2700.Commands {
                     deviceResponse = this.GetTDSMeasurementData(fields);
                     break;
 
-                case MeasurementMode.DO_MGL:
+                case MeasurementMode.DOmgl:
                     deviceResponse = this.GetDOMglMeasurementData(fields);
                     break;
 
-                case MeasurementMode.DO_PERCENT:
+                case MeasurementMode.DOPercent:
                     deviceResponse = this.GetDOPercentMeasurementData(fields);
                     break;
 

@@ -115,28 +115,28 @@ namespace App2700.Commands
             string[] fields = Utility.ParseMessage(message);
             switch (mode)
             {
-                case MeasurementMode.Ph:
+                case MeasurementMode.pH:
                     response = GetPhMeasurementData(fields);
                     break;
-                case MeasurementMode.Mv:
+                case MeasurementMode.mV:
                     response = GetMvMeasurementData(fields);
                     break;
                 case MeasurementMode.Ion:
                     response = GetIonMeasurementData(fields);
                     break;
-                case MeasurementMode.Cond:
+                case MeasurementMode.Conductivity:
                     response = GetCondMeasurementData(fields);
                     break;
-                case MeasurementMode.Sal:
+                case MeasurementMode.Salinity:
                     response = GetSalinityMeasurementData(fields);
                     break;
-                case MeasurementMode.Res:
+                case MeasurementMode.Resistivity:
                     response = GetResistivityMeasurementData(fields);
                     break;
                 case MeasurementMode.TDS:
                     response = GetTDSMeasurementData(fields);
                     break;
-                case MeasurementMode.DOMGL:
+                case MeasurementMode.DOmgl:
                     response = GetDOMglMeasurementData(fields);
                     break;
                 case MeasurementMode.DOPercent:

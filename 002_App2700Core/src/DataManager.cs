@@ -54,7 +54,7 @@ namespace App2700.Core
         /// </summary>
         private DataManager()
         {
-            communicationChannel = ChannelFactory.GetCommunicationChannel(Protocol.USB);
+            communicationChannel = ChannelFactory.GetCommunicationChannel(Protocol.RS232);
             communicationChannel.Prompt = ">";
             communicationChannel.DataReceived += new DataReceivedEventHandler(CommunicationChannel_DataReceived);
             communicationChannel.ReadyForNextCommandEvent += new EventHandler(CommunicationChannel_ReadyForNextCommand);
@@ -180,7 +180,7 @@ namespace App2700.Core
         public void RecreateCommnicationChannel()
         {
             communicationChannel.CloseChannel();
-            communicationChannel = ChannelFactory.GetCommunicationChannel(Protocol.USB);
+            communicationChannel = ChannelFactory.GetCommunicationChannel(Protocol.RS232);
             communicationChannel.Prompt = ">";
             communicationChannel.DataReceived += new DataReceivedEventHandler(CommunicationChannel_DataReceived);
             communicationChannel.ReadyForNextCommandEvent += new EventHandler(CommunicationChannel_ReadyForNextCommand);
@@ -311,7 +311,7 @@ namespace App2700.Core
                 MeasurementMode mode = Utility.GetMeasurementMode(session.MeasurementMode);
 
                 ICommand cmd;
-                if (session.SystemMode == SystemMode.Online.ToString())
+                if (session.SystemMode == SystemMode.Live.ToString())
                     cmd = CommandFactory.GetOnlineDataRetrievalCommand(mode);
                 else
                     cmd = CommandFactory.GetOfflineDataRetrievalCommand(mode);

@@ -48,6 +48,7 @@ namespace Common.Services
         Resistivity = 7,
         DOPercent = 8,
         DOmgl = 9,
+        Temperature = 10,
     }
 
     public enum CalibrationMode

@@ -64,12 +64,12 @@ namespace Library.Graph
 
             switch (mode)
             {
-                case MeasurementMode.PH:
+                case MeasurementMode.pH:
                     return GetYAxisDefinitionForPH(value);
 
                 // The ORP axis is fixed at -2000 to 2000 mV whatever the reading, so the value is
                 // ignored.
-                case MeasurementMode.ORP:
+                case MeasurementMode.mV:
                     {
                         float[] intervals = { 200.0F, 250.0F, 500.0F, 1000.0F, 2000.0F, 4000.0F };
                         return new AxisDefinition(-2000, 2000, intervals,
@@ -97,12 +97,12 @@ namespace Library.Graph
 
                 // Dissolved oxygen and temperature also use fixed ranges that do not depend on the
                 // reading.
-                case MeasurementMode.DissolvedOxygen:
+                case MeasurementMode.DOmgl:
                     {
                         float[] intervals = { 1, 2, 5, 10, 25, 50 };
 
                         return new AxisDefinition(0, 50, intervals,
-                                                    Unit.mgOverL,
+                                                    Unit.mgL,
                                                     Constants.P3,
                                                     mode);
                     }
@@ -181,7 +181,7 @@ namespace Library.Graph
                                        intervals,
                                        Unit.pH,
                                        Constants.P3,
-                                       MeasurementMode.PH);
+                                       MeasurementMode.pH);
             }
             else if (value <= 14)
             {
@@ -192,7 +192,7 @@ namespace Library.Graph
                                        intervals,
                                        Unit.pH,
                                        Constants.P3,
-                                       MeasurementMode.PH);
+                                       MeasurementMode.pH);
             }
             else
             {
@@ -203,7 +203,7 @@ namespace Library.Graph
                                        intervals,
                                        Unit.pH,
                                        Constants.P3,
-                                       MeasurementMode.PH);
+                                       MeasurementMode.pH);
             }
         }
 
@@ -296,7 +296,7 @@ namespace Library.Graph
                 return new AxisDefinition(0,
                                         20,
                                         intervals,
-                                        Unit.uSOverCm,
+                                        Unit.uS,
                                         Constants.P3,
                                         MeasurementMode.Conductivity);
             }
@@ -307,7 +307,7 @@ namespace Library.Graph
                 return new AxisDefinition(0,
                                         200,
                                         intervals,
-                                        Unit.uSOverCm,
+                                        Unit.uS,
                                          Constants.P2,
                                          MeasurementMode.Conductivity);
             }
@@ -317,7 +317,7 @@ namespace Library.Graph
                 return new AxisDefinition(0,
                                         2000,
                                         intervals,
-                                        Unit.uSOverCm,
+                                        Unit.uS,
                                          Constants.P2,
                                          MeasurementMode.Conductivity);
             }
@@ -328,7 +328,7 @@ namespace Library.Graph
                 return new AxisDefinition(0,
                                         20,
                                         intervals,
-                                        Unit.mSOverCm,
+                                        Unit.mS,
                                          Constants.P3,
                                          MeasurementMode.Conductivity);
             }
@@ -338,7 +338,7 @@ namespace Library.Graph
                 return new AxisDefinition(0,
                                         200,
                                         intervals,
-                                        Unit.mSOverCm,
+                                        Unit.mS,
                                         Constants.P2,
                                         MeasurementMode.Conductivity);
             }
@@ -348,7 +348,7 @@ namespace Library.Graph
                 return new AxisDefinition(0,
                                         500,
                                         intervals,
-                                        Unit.mSOverCm,
+                                        Unit.mS,
                                         Constants.P2,
                                         MeasurementMode.Conductivity);
             }
@@ -398,7 +398,7 @@ namespace Library.Graph
                 return new AxisDefinition(0,
                                         10,
                                         intervals,
-                                        Unit.kppm,
+                                        Unit.ppt,
                                         Constants.P3,
                                         MeasurementMode.TDS);
             }
@@ -408,7 +408,7 @@ namespace Library.Graph
                 return new AxisDefinition(0,
                                         100,
                                         intervals,
-                                        Unit.kppm,
+                                        Unit.ppt,
                                         Constants.P2,
                                         MeasurementMode.TDS);
             }
@@ -418,7 +418,7 @@ namespace Library.Graph
                 return new AxisDefinition(0,
                                         500,
                                         intervals,
-                                        Unit.kppm,
+                                        Unit.ppt,
                                         Constants.P2,
                                         MeasurementMode.TDS);
             }
@@ -461,7 +461,7 @@ namespace Library.Graph
             {
                 intervals = new float[] { 1.0F, 2.0F, 5.0F, 10.0F };
                 return new AxisDefinition(0, 10, intervals,
-                                        Unit.kppm,
+                                        Unit.ppt,
                                         Constants.P3,
                                         MeasurementMode.Salinity);
             }
@@ -470,7 +470,7 @@ namespace Library.Graph
                 intervals = new float[] { 5.0F, 10.0F, 20.0F, 25.0F, 50.0F, 100.0F };
                 return new AxisDefinition(0, 100,
                                         intervals,
-                                        Unit.kppm,
+                                        Unit.ppt,
                                         Constants.P2,
                                         MeasurementMode.Salinity);
             }
@@ -524,7 +524,7 @@ namespace Library.Graph
             {
                 intervals = new float[] { 1.0F, 2.0F, 5.0F, 10.0F };
                 return new AxisDefinition(0, 10, intervals,
-                                        Unit.Kohm,
+                                        Unit.kiloohm,
                                         Constants.P2,
                                         MeasurementMode.Resistivity);
             }
@@ -533,7 +533,7 @@ namespace Library.Graph
                 intervals = new float[] { 1.0F, 2.0F, 5.0F, 10.0F, 20.0F, 25.0F, 50.0F, 100.0F };
                 return new AxisDefinition(0, 100,
                                         intervals,
-                                        Unit.Kohm,
+                                        Unit.kiloohm,
                                         Constants.P2,
                                         MeasurementMode.Resistivity);
             }
@@ -541,7 +541,7 @@ namespace Library.Graph
             {
                 intervals = new float[] { 1.0F, 2.0F, 5.0F, 10.0F, 20.0F, 25.0F, 50.0F, 100.0F, 250, 500 };
                 return new AxisDefinition(0, 500, intervals,
-                                        Unit.Kohm,
+                                        Unit.kiloohm,
                                         Constants.P2,
                                         MeasurementMode.Resistivity);
             }
@@ -549,7 +549,7 @@ namespace Library.Graph
             {
                 intervals = new float[] { 1.0F, 2.0F, 5.0F, 10.0F, 20.0F, 25.0F, 50.0F, 100.0F, 250, 500, 1000 };
                 return new AxisDefinition(0, 1000, intervals,
-                                        Unit.Kohm,
+                                        Unit.kiloohm,
                                         Constants.P2,
                                         MeasurementMode.Resistivity);
             }
@@ -558,7 +558,7 @@ namespace Library.Graph
                 // Mohm bands: 0 to 10 up to 10000000 ohm, and a fixed 0 to 20 for anything larger.
                 intervals = new float[] { 1.0F, 2.0F, 5.0F, 10.0F };
                 return new AxisDefinition(0, 10, intervals,
-                                        Unit.Mohm,
+                                        Unit.megaohm,
                                         Constants.P2,
                                         MeasurementMode.Resistivity);
             }
@@ -566,7 +566,7 @@ namespace Library.Graph
             {
                 intervals = new float[] { 1.0F, 2.0F, 5.0F, 10.0F, 20.0F };
                 return new AxisDefinition(0, 20, intervals,
-                                        Unit.Mohm,
+                                        Unit.megaohm,
                                         Constants.P2,
                                         MeasurementMode.Resistivity);
             }
