@@ -22,6 +22,8 @@ namespace App2700.Core
 
         bool commandInProgress = false;
 
+        volatile bool checkingEnabled = false;
+
         #endregion
 
         #region Events
@@ -121,7 +123,9 @@ namespace App2700.Core
                 commandInProgress = false;
             }
 
-            deviceTimer.Start();
+            // A check that was under way when Stop was called does not start the timer again.
+            if (checkingEnabled)
+                deviceTimer.Start();
         }
 
         #endregion
@@ -133,6 +137,7 @@ namespace App2700.Core
         /// </summary>
         public void Start(bool immediate)
         {
+            checkingEnabled = true;
             if (immediate)
             {
                 BackgroundWorker deviceThread = new BackgroundWorker();
@@ -148,6 +153,7 @@ namespace App2700.Core
         /// </summary>
         public void Stop()
         {
+            checkingEnabled = false;
             deviceTimer.Stop();
         }
 

@@ -4,6 +4,7 @@ namespace Library.CommunicationChannels
     using System;
     using System.IO;
     using System.IO.Ports;
+    using System.Threading;
 
     /// <summary>
     /// Serial channel that splits device output into lines on NewLine and raises
@@ -179,6 +180,35 @@ namespace Library.CommunicationChannels
             comPort.Parity = (Parity)Enum.Parse(typeof(Parity), this.parity);
             comPort.PortName = this.portName;
             comPort.Open();
+            // Mono never raises DataReceived on Linux, so there the open port is read on a
+            // background thread that hands waiting bytes to the same handler.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                Thread reader = new Thread(ReadPortOnMono);
+                reader.IsBackground = true;
+                reader.Start();
+            }
+        }
+
+        private void ReadPortOnMono()
+        {
+            try
+            {
+                while (comPort.IsOpen)
+                {
+                    if (comPort.BytesToRead > 0)
+                        comPort_DataReceived(comPort, null);
+                    else
+                        Thread.Sleep(20);
+                }
+            }
+            catch (InvalidOperationException)
+            {
+                // The port was closed while it was being read.
+            }
+            catch (IOException)
+            {
+            }
         }
 
         #endregion
@@ -299,9 +329,10 @@ namespace Library.CommunicationChannels
                         OnDataReceived(new DataReceivedEventArgs(buffer));
                         strReceivedData = strReceivedData.Substring(index + this.newLine.Length);
                     }
-                    // Text after the prompt in the same chunk is discarded. The prompt check runs
-                    // after each line is taken off, so it can also match the part still unsplit.
-                    if (!string.IsNullOrEmpty(this.prompt) && strReceivedData.Contains(this.prompt))
+                    // The prompt is looked for once no whole line is left in the chunk, so lines
+                    // that came with it are raised first; text after the prompt is discarded.
+                    if (!string.IsNullOrEmpty(this.prompt) && !strReceivedData.Contains(this.newLine) &&
+                        strReceivedData.Contains(this.prompt))
                     {
                         OnReadyForNextCommandEvent(sender, EventArgs.Empty);
                         strReceivedData = string.Empty;
