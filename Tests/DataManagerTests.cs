@@ -46,12 +46,12 @@ namespace App2700.Tests
             deviceManager.MeterDisconnectedEvent += onDisconnected;
             try
             {
-                using (new MeterStandIn("DO2700"))
+                using (MeterStandIn meter = new MeterStandIn("DO2700"))
                 {
                     deviceManager.Start(true);
                     Assert.True(MeterStandIn.WaitFor(() => detected == 1, 5000));
                     Assert.Equal("DO2700", GlobalData.MeterInfo.MeterModel);
-                    Assert.Equal("27001234", GlobalData.MeterInfo.SerialNo);
+                    Assert.Equal(meter.SerialNo, GlobalData.MeterInfo.SerialNo);
                 }
 
                 Assert.True(MeterStandIn.WaitFor(() => disconnected == 1, 15000));

@@ -18,10 +18,12 @@ namespace App2700.Tests
 
         public MeterStandIn(string model = "PC2700")
         {
+            // A serial number of its own, so that DeviceManager sees a new meter each time.
+            SerialNo = new Random().Next(10000000, 99999999).ToString();
             PortPath = Path.Combine(Path.GetTempPath(), "ttyApp2700-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             string stub = Path.Combine(Root, "stubs", "MeterStub", "bin", "Debug", "net48", "MeterStub.exe");
             ProcessStartInfo start = new ProcessStartInfo("socat",
-                string.Format("PTY,link={0},raw,echo=0 EXEC:\"mono {1} {2} 27001234\",pty,raw,echo=0", PortPath, stub, model));
+                string.Format("PTY,link={0},raw,echo=0 EXEC:\"mono {1} {2} {3}\",pty,raw,echo=0", PortPath, stub, model, SerialNo));
             start.UseShellExecute = false;
             socat = Process.Start(start);
             for (int wait = 0; wait < 50 && !File.Exists(PortPath); wait++)
@@ -37,6 +39,8 @@ namespace App2700.Tests
         }
 
         public string PortPath { get; private set; }
+
+        public string SerialNo { get; private set; }
 
         public static string RootFolder
         {

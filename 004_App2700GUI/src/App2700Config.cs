@@ -5,8 +5,7 @@ namespace App2700.GUI
 {
     /// <summary>
     /// Getters read the application configuration file; the setters of CommPort, BaudRate and
-    /// SampleInterval write only to GlobalData, so reading one back after setting still returns the
-    /// configured value.
+    /// SampleInterval write to GlobalData and save the value in that file.
     /// </summary>
     public static class App2700Config
     {
@@ -24,6 +23,7 @@ namespace App2700.GUI
             set
             {
                 GlobalData.CommPortToUse = value;
+                UpdateAppSetting("CommPort", value);
             }
         }
 
@@ -36,6 +36,7 @@ namespace App2700.GUI
             set
             {
                 GlobalData.BaudRateToUse = value;
+                UpdateAppSetting("BaudRate", value);
             }
         }
 
@@ -48,6 +49,7 @@ namespace App2700.GUI
             set
             {
                 GlobalData.SampleInterval = value;
+                UpdateAppSetting("SampleInterval", value);
             }
         }
 

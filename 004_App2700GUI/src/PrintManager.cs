@@ -219,7 +219,7 @@ namespace App2700.GUI
         {
             // Only measurement reports need list view column widths, so the calibration path skips
             // this step.
-            if (ReportTypeToPrint == ReportType.Measurement)
+            if (ReportTypeToPrint == ReportType.MeasurementReport)
             {
                 InitMeasumrentReportPrint();
             }
@@ -231,11 +231,11 @@ namespace App2700.GUI
         private void OnPrintPage(object sender, PrintPageEventArgs e)
         {
             // print report
-            if (ReportTypeToPrint == ReportType.Measurement)
+            if (ReportTypeToPrint == ReportType.MeasurementReport)
             {
                 PrintMeasurementReport(e);
             }
-            else if (ReportTypeToPrint == ReportType.Calibration)
+            else if (ReportTypeToPrint == ReportType.CalibrationReport)
             {
                 // Calibration pages take dpi from the printer graphics, because
                 // InitMeasumrentReportPrint runs only for measurement reports.
@@ -711,7 +711,7 @@ namespace App2700.GUI
             // Formats other than EXCEL and CSV produce no file.
             switch (exportFormat)
             {
-                case ExportFormat.EXCEL:
+                case ExportFormat.Excel:
                     ExportMeasurementDataToExcel(exportToFile);
                     break;
                 case ExportFormat.CSV:
@@ -727,7 +727,7 @@ namespace App2700.GUI
         {
             switch (exportFormat)
             {
-                case ExportFormat.EXCEL:
+                case ExportFormat.Excel:
                     ExportCalibrationDataToExcel(exportToFile);
                     break;
                 case ExportFormat.CSV:
@@ -755,7 +755,7 @@ namespace App2700.GUI
             sw.AutoFlush = true;
 
             // write the header file
-            WriteHeader(sw, ExportFormat.EXCEL);
+            WriteHeader(sw, ExportFormat.Excel);
 
             // collect headers
             string text = string.Empty;
@@ -824,7 +824,7 @@ namespace App2700.GUI
 
             sw.AutoFlush = true;
 
-            WriteHeader(sw, ExportFormat.EXCEL);
+            WriteHeader(sw, ExportFormat.Excel);
 
             if (CalibrationDetails != null)
             {

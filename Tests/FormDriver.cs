@@ -1,0 +1,44 @@
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace App2700.Tests
+{
+    /// <summary>
+    /// Works a window as a person would: finds its controls by name, clicks them, and lets the
+    /// window handle its messages while waiting.
+    /// </summary>
+    public static class FormDriver
+    {
+        public static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true)[0];
+        }
+
+        public static void Click(Control root, string name)
+        {
+            Control control = root.Controls.Find(name, true)[0];
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        public static void SetText(Control root, string name, string text)
+        {
+            root.Controls.Find(name, true)[0].Text = text;
+        }
+
+        public static bool Pump(Func<bool> condition, int milliseconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition() && watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return condition();
+        }
+    }
+}
