@@ -19,10 +19,27 @@ namespace App2700.Tests
 
         public static void Click(Control root, string name)
         {
-            Control control = root.Controls.Find(name, true)[0];
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(control, new object[] { EventArgs.Empty });
+            Raise(root.Controls.Find(name, true)[0], "OnClick");
+        }
+
+        /// <summary>
+        /// Raises one of the control's events, such as OnClick or OnDropDown, as its window would.
+        /// </summary>
+        public static void Raise(Control control, string method)
+        {
+            control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null,
+                new[] { typeof(EventArgs) }, null).Invoke(control, new object[] { EventArgs.Empty });
             Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Opens the combo box, as a person does before choosing, and chooses the item.
+        /// </summary>
+        public static void Choose(Control root, string name, object item)
+        {
+            ComboBox comboBox = Find<ComboBox>(root, name);
+            Raise(comboBox, "OnDropDown");
+            comboBox.SelectedItem = item;
         }
 
         public static void SetText(Control root, string name, string text)

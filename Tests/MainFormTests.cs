@@ -43,6 +43,7 @@ namespace App2700.Tests
             using (MainForm form = LogIn("Admin", "admin"))
             {
                 Assert.True(GlobalData.CurrentUser.IsAdminUser);
+                Click(form, "radioButtonSettings");
                 Assert.False(Find<Panel>(form, "panelLogin").Visible);
                 Assert.True(Find<GlassyOptionButton>(form, "radioButtonManageUsers").Enabled);
                 form.Close();
@@ -51,6 +52,7 @@ namespace App2700.Tests
             using (MainForm form = LogIn("chemist1", "secret1"))
             {
                 Assert.Equal("chemist1 (new user)", Find<Label>(form, "labelUser").Text);
+                Click(form, "radioButtonSettings");
                 Assert.False(Find<GlassyOptionButton>(form, "radioButtonManageUsers").Enabled);
                 form.Close();
             }
@@ -66,6 +68,7 @@ namespace App2700.Tests
 
                 Click(form, "buttonAnonymous");
                 Assert.True(GlobalData.CurrentUser.IsAnonymousUser);
+                Click(form, "radioButtonSettings");
                 Assert.False(Find<GlassyOptionButton>(form, "radioButtonChangePassword").Enabled);
                 form.Close();
             }
@@ -95,6 +98,7 @@ namespace App2700.Tests
             AddUser("chemist1", "secret1");
             using (MainForm form = LogIn("chemist1", "secret1"))
             {
+                Click(form, "radioButtonSettings");
                 Click(form, "radioButtonChangePassword");
                 SetText(form, "textBoxOldPassword", "secret1");
                 SetText(form, "textBoxNewPassword", "better1");
@@ -117,6 +121,7 @@ namespace App2700.Tests
             AddUser("chemist2", "secret2");
             using (MainForm form = LogIn("Admin", "admin"))
             {
+                Click(form, "radioButtonSettings");
                 Click(form, "radioButtonManageUsers");
                 CheckedListBox users = Find<CheckedListBox>(form, "checkedListBoxUsers");
                 Assert.Equal(new object[] { "chemist1", "chemist2" }, new System.Collections.ArrayList(users.Items).ToArray());
@@ -146,6 +151,7 @@ namespace App2700.Tests
             using (MainForm form = LogIn("Admin", "admin"))
             {
                 DeviceManager.CurrentInstance.Stop();
+                Click(form, "radioButtonSettings");
                 Find<ComboBox>(form, "comboBoxPort").Text = other.PortPath;
                 Find<ComboBox>(form, "comboBoxBaudRate").SelectedItem = "19200";
                 Find<NumericUpDown>(form, "numericUpDownSampleInterval").Value = 2;

@@ -30,6 +30,8 @@ namespace App2700.GUI
             this.labelPassword = new System.Windows.Forms.Label();
             this.labelUserName = new System.Windows.Forms.Label();
             this.panelPages = new System.Windows.Forms.Panel();
+            this.radioButtonLive = new App2700.GUI.GlassyOptionButton();
+            this.radioButtonDataLog = new App2700.GUI.GlassyOptionButton();
             this.radioButtonSettings = new App2700.GUI.GlassyOptionButton();
             this.panelContent = new System.Windows.Forms.Panel();
             this.panelHeader.SuspendLayout();
@@ -183,12 +185,54 @@ namespace App2700.GUI
             // 
             this.panelPages.BackColor = System.Drawing.Color.LightSteelBlue;
             this.panelPages.Controls.Add(this.radioButtonSettings);
+            this.panelPages.Controls.Add(this.radioButtonDataLog);
+            this.panelPages.Controls.Add(this.radioButtonLive);
             this.panelPages.Dock = System.Windows.Forms.DockStyle.Left;
             this.panelPages.Location = new System.Drawing.Point(0, 48);
             this.panelPages.Name = "panelPages";
             this.panelPages.Size = new System.Drawing.Size(160, 592);
             this.panelPages.TabIndex = 2;
             this.panelPages.Visible = false;
+            // 
+            // radioButtonLive
+            // 
+            this.radioButtonLive.BackColor = System.Drawing.Color.Transparent;
+            this.radioButtonLive.Caption = "Live Data";
+            this.radioButtonLive.CaptionAligment = System.Drawing.ContentAlignment.MiddleLeft;
+            this.radioButtonLive.Checked = false;
+            this.radioButtonLive.DisabledColor = System.Drawing.Color.Gray;
+            this.radioButtonLive.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.radioButtonLive.ForeColor = System.Drawing.Color.MediumBlue;
+            this.radioButtonLive.HighlightCaptionColor = System.Drawing.Color.White;
+            this.radioButtonLive.HighlightColor = System.Drawing.Color.DeepSkyBlue;
+            this.radioButtonLive.Image = null;
+            this.radioButtonLive.ImageAligment = System.Drawing.ContentAlignment.MiddleCenter;
+            this.radioButtonLive.Location = new System.Drawing.Point(7, 7);
+            this.radioButtonLive.Name = "radioButtonLive";
+            this.radioButtonLive.Size = new System.Drawing.Size(146, 28);
+            this.radioButtonLive.TabIndex = 1;
+            this.radioButtonLive.TextImageRelation = System.Windows.Forms.TextImageRelation.Overlay;
+            this.radioButtonLive.Click += new System.EventHandler(this.radioButtonLive_Click);
+            // 
+            // radioButtonDataLog
+            // 
+            this.radioButtonDataLog.BackColor = System.Drawing.Color.Transparent;
+            this.radioButtonDataLog.Caption = "Data Log";
+            this.radioButtonDataLog.CaptionAligment = System.Drawing.ContentAlignment.MiddleLeft;
+            this.radioButtonDataLog.Checked = false;
+            this.radioButtonDataLog.DisabledColor = System.Drawing.Color.Gray;
+            this.radioButtonDataLog.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.radioButtonDataLog.ForeColor = System.Drawing.Color.MediumBlue;
+            this.radioButtonDataLog.HighlightCaptionColor = System.Drawing.Color.White;
+            this.radioButtonDataLog.HighlightColor = System.Drawing.Color.DeepSkyBlue;
+            this.radioButtonDataLog.Image = null;
+            this.radioButtonDataLog.ImageAligment = System.Drawing.ContentAlignment.MiddleCenter;
+            this.radioButtonDataLog.Location = new System.Drawing.Point(7, 41);
+            this.radioButtonDataLog.Name = "radioButtonDataLog";
+            this.radioButtonDataLog.Size = new System.Drawing.Size(146, 28);
+            this.radioButtonDataLog.TabIndex = 2;
+            this.radioButtonDataLog.TextImageRelation = System.Windows.Forms.TextImageRelation.Overlay;
+            this.radioButtonDataLog.Click += new System.EventHandler(this.radioButtonDataLog_Click);
             // 
             // radioButtonSettings
             // 
@@ -203,7 +247,7 @@ namespace App2700.GUI
             this.radioButtonSettings.HighlightColor = System.Drawing.Color.DeepSkyBlue;
             this.radioButtonSettings.Image = null;
             this.radioButtonSettings.ImageAligment = System.Drawing.ContentAlignment.MiddleCenter;
-            this.radioButtonSettings.Location = new System.Drawing.Point(7, 143);
+            this.radioButtonSettings.Location = new System.Drawing.Point(7, 109);
             this.radioButtonSettings.Name = "radioButtonSettings";
             this.radioButtonSettings.Size = new System.Drawing.Size(146, 28);
             this.radioButtonSettings.TabIndex = 4;
@@ -256,6 +300,8 @@ namespace App2700.GUI
         private GlassyPushButton buttonAnonymous;
         private System.Windows.Forms.Label labelLoginError;
         private System.Windows.Forms.Panel panelPages;
+        private GlassyOptionButton radioButtonLive;
+        private GlassyOptionButton radioButtonDataLog;
         private GlassyOptionButton radioButtonSettings;
         private System.Windows.Forms.Panel panelContent;
     }

@@ -12,6 +12,8 @@ namespace App2700.GUI
     /// </summary>
     public partial class MainForm : Form
     {
+        private UCLiveData liveDataPage = new UCLiveData();
+        private UCDataLog dataLogPage = new UCDataLog();
         private UCSettings settingsPage = new UCSettings();
 
         public MainForm()
@@ -58,8 +60,8 @@ namespace App2700.GUI
 
             DeviceManager.CurrentInstance.Start(true);
 
-            radioButtonSettings.Checked = true;
-            ShowPage(settingsPage);
+            radioButtonLive.Checked = true;
+            ShowPage(liveDataPage);
         }
 
         private void ShowPage(App2700UserControl page)
@@ -71,6 +73,16 @@ namespace App2700.GUI
                 page.Dock = DockStyle.Fill;
                 page.OnPageAssociated(this);
             }
+        }
+
+        private void radioButtonLive_Click(object sender, EventArgs e)
+        {
+            ShowPage(liveDataPage);
+        }
+
+        private void radioButtonDataLog_Click(object sender, EventArgs e)
+        {
+            ShowPage(dataLogPage);
         }
 
         private void radioButtonSettings_Click(object sender, EventArgs e)

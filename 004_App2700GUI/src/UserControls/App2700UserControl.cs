@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.Windows.Forms;
+using App2700.Core;
+using Common.Services;
 
 namespace App2700.GUI.UserControls
 {
@@ -15,6 +18,75 @@ namespace App2700.GUI.UserControls
         public virtual void OnPageAssociated(MainForm parentForm)
         {
             ApplicationWindow = parentForm;
+        }
+
+        /// <summary>
+        /// Lists the measurements, with the columns of the first; other records are left out.
+        /// </summary>
+        protected static void ShowMeasurements(ListView listView, IEnumerable<DeviceResponse> records)
+        {
+            listView.BeginUpdate();
+            listView.Items.Clear();
+            listView.Columns.Clear();
+            foreach (DeviceResponse record in records)
+            {
+                AddMeasurement(listView, record as MeasurementData);
+            }
+            listView.EndUpdate();
+        }
+
+        protected static void AddMeasurement(ListView listView, MeasurementData data)
+        {
+            if (data == null)
+            {
+                return;
+            }
+            if (listView.Columns.Count == 0)
+            {
+                foreach (KeyValuePair<string, int> column in data.GetColumns())
+                {
+                    listView.Columns.Add(column.Key, column.Value);
+                }
+            }
+            listView.Items.Add(new ListViewItem(data.GetColumnValues().ToArray()));
+        }
+
+        /// <summary>
+        /// The modes the connected meter offers, shown by their display names.
+        /// </summary>
+        protected static void ShowMeasurementModes(ComboBox comboBox)
+        {
+            object selected = comboBox.SelectedItem;
+            comboBox.Items.Clear();
+            if (GlobalData.MeterInfo != null)
+            {
+                foreach (MeasurementMode mode in Utility.GetMeasurementModesSupported(GlobalData.MeterInfo.MeterModel))
+                {
+                    comboBox.Items.Add(mode);
+                }
+            }
+            comboBox.SelectedItem = selected;
+        }
+
+        /// <summary>
+        /// Makes today's next session of the given kind the one that data is saved in.
+        /// </summary>
+        protected static void StartNewSession(MeasurementMode mode, SystemMode systemMode)
+        {
+            using (UserManager userManager = new UserManager())
+            {
+                AppSession session = userManager.RetrieveNextSessionInfoToday();
+                session.MeasurementMode = mode.ToString();
+                session.SystemMode = systemMode.ToString();
+                session.DataFile = string.Format("{0:yyyyMMdd}_{1}_{2}.txt", session.DateTime, session.SessionId, session.SystemMode);
+                session.DeviceInfo = GlobalData.MeterInfo != null ? GlobalData.MeterInfo.ReceivedData : string.Empty;
+                GlobalData.SessionData = session;
+            }
+        }
+
+        protected static void comboBoxMode_Format(object sender, ListControlConvertEventArgs e)
+        {
+            e.Value = Utility.GetMeasurementModeDisplayName((MeasurementMode)e.ListItem);
         }
     }
 }
