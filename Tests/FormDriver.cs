@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
 using System.Threading;
@@ -12,6 +13,8 @@ namespace App2700.Tests
     /// </summary>
     public static class FormDriver
     {
+        static readonly List<Form> Answered = new List<Form>();
+
         public static T Find<T>(Control root, string name) where T : Control
         {
             return (T)root.Controls.Find(name, true)[0];
@@ -45,6 +48,38 @@ namespace App2700.Tests
         public static void SetText(Control root, string name, string text)
         {
             root.Controls.Find(name, true)[0].Text = text;
+        }
+
+        /// <summary>
+        /// Answers the modal dialogs that the next action opens, in turn: each answer works on its
+        /// dialog, which is then closed with OK. An answer may itself open a dialog, answered by
+        /// a call of its own.
+        /// </summary>
+        public static void AnswerDialogs(params Action<Form>[] answers)
+        {
+            Queue<Action<Form>> pending = new Queue<Action<Form>>(answers);
+            List<Form> answered = Answered;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 200;
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open.Modal && open.Visible && !answered.Contains(open))
+                    {
+                        answered.Add(open);
+                        Action<Form> answer = pending.Dequeue();
+                        if (pending.Count == 0)
+                        {
+                            timer.Stop();
+                        }
+                        answer(open);
+                        open.DialogResult = DialogResult.OK;
+                        return;
+                    }
+                }
+            };
+            timer.Start();
         }
 
         public static bool Pump(Func<bool> condition, int milliseconds)

@@ -32,6 +32,7 @@ namespace App2700.GUI
             this.panelPages = new System.Windows.Forms.Panel();
             this.radioButtonLive = new App2700.GUI.GlassyOptionButton();
             this.radioButtonDataLog = new App2700.GUI.GlassyOptionButton();
+            this.radioButtonCalibration = new App2700.GUI.GlassyOptionButton();
             this.radioButtonSettings = new App2700.GUI.GlassyOptionButton();
             this.panelContent = new System.Windows.Forms.Panel();
             this.panelHeader.SuspendLayout();
@@ -185,6 +186,7 @@ namespace App2700.GUI
             // 
             this.panelPages.BackColor = System.Drawing.Color.LightSteelBlue;
             this.panelPages.Controls.Add(this.radioButtonSettings);
+            this.panelPages.Controls.Add(this.radioButtonCalibration);
             this.panelPages.Controls.Add(this.radioButtonDataLog);
             this.panelPages.Controls.Add(this.radioButtonLive);
             this.panelPages.Dock = System.Windows.Forms.DockStyle.Left;
@@ -233,6 +235,26 @@ namespace App2700.GUI
             this.radioButtonDataLog.TabIndex = 2;
             this.radioButtonDataLog.TextImageRelation = System.Windows.Forms.TextImageRelation.Overlay;
             this.radioButtonDataLog.Click += new System.EventHandler(this.radioButtonDataLog_Click);
+            // 
+            // radioButtonCalibration
+            // 
+            this.radioButtonCalibration.BackColor = System.Drawing.Color.Transparent;
+            this.radioButtonCalibration.Caption = "Calibration";
+            this.radioButtonCalibration.CaptionAligment = System.Drawing.ContentAlignment.MiddleLeft;
+            this.radioButtonCalibration.Checked = false;
+            this.radioButtonCalibration.DisabledColor = System.Drawing.Color.Gray;
+            this.radioButtonCalibration.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.radioButtonCalibration.ForeColor = System.Drawing.Color.MediumBlue;
+            this.radioButtonCalibration.HighlightCaptionColor = System.Drawing.Color.White;
+            this.radioButtonCalibration.HighlightColor = System.Drawing.Color.DeepSkyBlue;
+            this.radioButtonCalibration.Image = null;
+            this.radioButtonCalibration.ImageAligment = System.Drawing.ContentAlignment.MiddleCenter;
+            this.radioButtonCalibration.Location = new System.Drawing.Point(7, 75);
+            this.radioButtonCalibration.Name = "radioButtonCalibration";
+            this.radioButtonCalibration.Size = new System.Drawing.Size(146, 28);
+            this.radioButtonCalibration.TabIndex = 3;
+            this.radioButtonCalibration.TextImageRelation = System.Windows.Forms.TextImageRelation.Overlay;
+            this.radioButtonCalibration.Click += new System.EventHandler(this.radioButtonCalibration_Click);
             // 
             // radioButtonSettings
             // 
@@ -302,6 +324,7 @@ namespace App2700.GUI
         private System.Windows.Forms.Panel panelPages;
         private GlassyOptionButton radioButtonLive;
         private GlassyOptionButton radioButtonDataLog;
+        private GlassyOptionButton radioButtonCalibration;
         private GlassyOptionButton radioButtonSettings;
         private System.Windows.Forms.Panel panelContent;
     }

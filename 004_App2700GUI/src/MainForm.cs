@@ -14,6 +14,7 @@ namespace App2700.GUI
     {
         private UCLiveData liveDataPage = new UCLiveData();
         private UCDataLog dataLogPage = new UCDataLog();
+        private UCCalibration calibrationPage = new UCCalibration();
         private UCSettings settingsPage = new UCSettings();
 
         public MainForm()
@@ -83,6 +84,11 @@ namespace App2700.GUI
         private void radioButtonDataLog_Click(object sender, EventArgs e)
         {
             ShowPage(dataLogPage);
+        }
+
+        private void radioButtonCalibration_Click(object sender, EventArgs e)
+        {
+            ShowPage(calibrationPage);
         }
 
         private void radioButtonSettings_Click(object sender, EventArgs e)

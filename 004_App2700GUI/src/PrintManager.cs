@@ -150,7 +150,11 @@ namespace App2700.GUI
             // Resetting the page number makes the preview start numbering at 1.
             pageNumber = 1;
 
+            // Mono's preview leaves its own controller on the document, which would keep a later
+            // print from reaching the printer, so the one before it is put back.
+            PrintController printController = printDocument.PrintController;
             previewDialog.ShowDialog();  
+            printDocument.PrintController = printController;
         }
         #endregion
 
@@ -230,6 +234,14 @@ namespace App2700.GUI
         /// </summary>
         private void OnPrintPage(object sender, PrintPageEventArgs e)
         {
+            // Mono's print graphics report no visible area, and lose text drawn in a rectangle
+            // and shapes drawn in inches, so there the page is drawn on a bitmap that is printed.
+            if (e.Graphics.VisibleClipBounds.IsEmpty)
+            {
+                PrintPageOnBitmap(sender, e);
+                return;
+            }
+
             // print report
             if (ReportTypeToPrint == ReportType.MeasurementReport)
             {
@@ -241,6 +253,46 @@ namespace App2700.GUI
                 // InitMeasumrentReportPrint runs only for measurement reports.
                 dpi = e.Graphics.DpiX;
                 PrintCalibrationReport(e);
+            }
+        }
+
+        /// <summary>
+        /// Draws the page on a bitmap of three dots to the hundredth of an inch, with one drawing
+        /// unit a hundredth of an inch as on a printer, and prints the bitmap over the whole page.
+        /// </summary>
+        private void PrintPageOnBitmap(object sender, PrintPageEventArgs e)
+        {
+            const int dotsPerUnit = 3;
+            using (Bitmap page = new Bitmap(e.PageBounds.Width * dotsPerUnit, e.PageBounds.Height * dotsPerUnit))
+            {
+                page.SetResolution(100, 100);
+                using (Graphics g = Graphics.FromImage(page))
+                {
+                    g.Clear(Color.White);
+                    g.ScaleTransform(dotsPerUnit, dotsPerUnit);
+                    PrintPageEventArgs pageArgs = new PrintPageEventArgs(g, e.MarginBounds, e.PageBounds, e.PageSettings);
+                    OnPrintPage(sender, pageArgs);
+                    e.HasMorePages = pageArgs.HasMorePages;
+                }
+                e.Graphics.DrawImage(page, e.PageBounds);
+            }
+        }
+
+        /// <summary>
+        /// Makes one drawing unit a hundredth of an inch. Mono's libgdiplus draws nothing at a page
+        /// scale other than 1, so there the device's dots are scaled instead.
+        /// </summary>
+        private static void SetHundredthsOfAnInch(Graphics g)
+        {
+            if (Type.GetType("Mono.Runtime") == null)
+            {
+                g.PageUnit = GraphicsUnit.Inch;
+                g.PageScale = (float)0.01;
+            }
+            else
+            {
+                g.PageUnit = GraphicsUnit.Pixel;
+                g.ScaleTransform(g.DpiX / 100, g.DpiY / 100, System.Drawing.Drawing2D.MatrixOrder.Append);
             }
         }
 
@@ -297,10 +349,9 @@ namespace App2700.GUI
 
             // IMPORTANT
             // change graphics mode from PIXEL to INCH
-            g.PageUnit = GraphicsUnit.Inch;
-            // A page scale of 0.01 with inch units makes one drawing unit equal one hundredth of
-            // an inch. All widths and heights in this class assume that unit.
-            g.PageScale = (float)0.01;
+            // One drawing unit is one hundredth of an inch. All widths and heights in this class
+            // assume that unit.
+            SetHundredthsOfAnInch(g);
 
             fmt.LineAlignment = StringAlignment.Far;
             fmt.Alignment = StringAlignment.Center;
@@ -427,8 +478,7 @@ namespace App2700.GUI
 
             // IMPORTANT
             // change graphics mode from PIXEL to INCH
-            g.PageUnit = GraphicsUnit.Inch;
-            g.PageScale = (float)0.01;
+            SetHundredthsOfAnInch(g);
 
             // print listview header
             y = rect.Top;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using App2700.Core;
 using Common.Services;
+using Library.Graph;
 
 namespace App2700.GUI.UserControls
 {
@@ -81,6 +82,85 @@ namespace App2700.GUI.UserControls
                 session.DataFile = string.Format("{0:yyyyMMdd}_{1}_{2}.txt", session.DateTime, session.SessionId, session.SystemMode);
                 session.DeviceInfo = GlobalData.MeterInfo != null ? GlobalData.MeterInfo.ReceivedData : string.Empty;
                 GlobalData.SessionData = session;
+            }
+        }
+
+        /// <summary>
+        /// A report of the given kind with the connected meter's details.
+        /// </summary>
+        protected static PrintManager NewReport(ReportType reportType, string title)
+        {
+            PrintManager report = new PrintManager();
+            report.ReportTypeToPrint = reportType;
+            report.Title = title;
+            report.DeviceDetails = GlobalData.MeterInfo;
+            return report;
+        }
+
+        /// <summary>
+        /// Prints or exports the listed readings, with the graph where one is shown; with no
+        /// readings listed it says so instead.
+        /// </summary>
+        protected static void ReportMeasurements(ListView listView, GraphControl graph, Label labelInfo, bool export)
+        {
+            if (listView.Items.Count == 0)
+            {
+                labelInfo.Text = "No readings listed.";
+                return;
+            }
+
+            PrintManager report = NewReport(ReportType.MeasurementReport, "Measurement Report");
+            report.ListViewToPrint = listView;
+            if (graph != null && graph.Visible)
+            {
+                report.Graph = graph.GetAsImage();
+            }
+            if (export)
+            {
+                ExportReport(report);
+            }
+            else
+            {
+                PrintReport(report);
+            }
+        }
+
+        /// <summary>
+        /// The print dialog, whose Setup and Preview work on the report; OK prints it with the
+        /// dialog's comments.
+        /// </summary>
+        protected static void PrintReport(PrintManager report)
+        {
+            using (PrintData printDialog = new PrintData())
+            {
+                printDialog.PrintManager = report;
+                if (printDialog.ShowDialog() == DialogResult.OK)
+                {
+                    report.UserComments = printDialog.UserComments;
+                    report.Print();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The export dialog; OK writes the report to the chosen file in the chosen format.
+        /// </summary>
+        protected static void ExportReport(PrintManager report)
+        {
+            using (ExportData exportDialog = new ExportData())
+            {
+                if (exportDialog.ShowDialog() == DialogResult.OK)
+                {
+                    report.UserComments = exportDialog.UserComments;
+                    if (report.ReportTypeToPrint == ReportType.CalibrationReport)
+                    {
+                        report.ExportCalibrationData(exportDialog.ExportFormat, exportDialog.ExportToFile);
+                    }
+                    else
+                    {
+                        report.ExportMeasurementData(exportDialog.ExportFormat, exportDialog.ExportToFile);
+                    }
+                }
             }
         }
 

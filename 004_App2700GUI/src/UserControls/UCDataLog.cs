@@ -22,6 +22,8 @@ namespace App2700.GUI.UserControls
         private GlassyPushButton buttonSave;
         private GlassyPushButton buttonOpen;
         private GlassyPushButton buttonRemove;
+        private GlassyPushButton buttonPrint;
+        private GlassyPushButton buttonExport;
         private ListView listViewSessions;
         private ListView listViewReadings;
 
@@ -46,6 +48,8 @@ namespace App2700.GUI.UserControls
             this.comboBoxMode = new System.Windows.Forms.ComboBox();
             this.label1 = new System.Windows.Forms.Label();
             this.panelActions = new System.Windows.Forms.Panel();
+            this.buttonExport = new App2700.GUI.GlassyPushButton();
+            this.buttonPrint = new App2700.GUI.GlassyPushButton();
             this.buttonRemove = new App2700.GUI.GlassyPushButton();
             this.buttonOpen = new App2700.GUI.GlassyPushButton();
             this.buttonSave = new App2700.GUI.GlassyPushButton();
@@ -97,6 +101,8 @@ namespace App2700.GUI.UserControls
             // 
             // panelActions
             // 
+            this.panelActions.Controls.Add(this.buttonExport);
+            this.panelActions.Controls.Add(this.buttonPrint);
             this.panelActions.Controls.Add(this.buttonRemove);
             this.panelActions.Controls.Add(this.buttonOpen);
             this.panelActions.Controls.Add(this.buttonSave);
@@ -163,6 +169,34 @@ namespace App2700.GUI.UserControls
             this.buttonRemove.Size = new System.Drawing.Size(70, 60);
             this.buttonRemove.TabIndex = 3;
             this.buttonRemove.Click += new System.EventHandler(this.buttonRemove_Click);
+            // 
+            // buttonPrint
+            // 
+            this.buttonPrint.BackColor = System.Drawing.Color.Transparent;
+            this.buttonPrint.Caption = "Print";
+            this.buttonPrint.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.buttonPrint.ForeColor = System.Drawing.Color.Navy;
+            this.buttonPrint.HighlightCaptionColor = System.Drawing.Color.Blue;
+            this.buttonPrint.HighlightColor = System.Drawing.Color.DeepSkyBlue;
+            this.buttonPrint.Location = new System.Drawing.Point(7, 271);
+            this.buttonPrint.Name = "buttonPrint";
+            this.buttonPrint.Size = new System.Drawing.Size(70, 60);
+            this.buttonPrint.TabIndex = 10;
+            this.buttonPrint.Click += new System.EventHandler(this.buttonPrint_Click);
+            // 
+            // buttonExport
+            // 
+            this.buttonExport.BackColor = System.Drawing.Color.Transparent;
+            this.buttonExport.Caption = "Export";
+            this.buttonExport.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.buttonExport.ForeColor = System.Drawing.Color.Navy;
+            this.buttonExport.HighlightCaptionColor = System.Drawing.Color.Blue;
+            this.buttonExport.HighlightColor = System.Drawing.Color.DeepSkyBlue;
+            this.buttonExport.Location = new System.Drawing.Point(7, 337);
+            this.buttonExport.Name = "buttonExport";
+            this.buttonExport.Size = new System.Drawing.Size(70, 60);
+            this.buttonExport.TabIndex = 11;
+            this.buttonExport.Click += new System.EventHandler(this.buttonExport_Click);
             // 
             // listViewSessions
             // 
@@ -320,6 +354,16 @@ namespace App2700.GUI.UserControls
                 ShowSessions();
                 labelInfo.Text = "Session removed.";
             }
+        }
+
+        private void buttonPrint_Click(object sender, EventArgs e)
+        {
+            ReportMeasurements(listViewReadings, null, labelInfo, false);
+        }
+
+        private void buttonExport_Click(object sender, EventArgs e)
+        {
+            ReportMeasurements(listViewReadings, null, labelInfo, true);
         }
     }
 }

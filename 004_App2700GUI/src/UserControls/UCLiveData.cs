@@ -21,6 +21,8 @@ namespace App2700.GUI.UserControls
         private Panel panelActions;
         private GlassyPushButton buttonStart;
         private GlassyPushButton buttonStop;
+        private GlassyPushButton buttonPrint;
+        private GlassyPushButton buttonExport;
         private ListView listViewReadings;
         private GraphControl graphControl;
 
@@ -43,6 +45,8 @@ namespace App2700.GUI.UserControls
             this.comboBoxMode = new System.Windows.Forms.ComboBox();
             this.label1 = new System.Windows.Forms.Label();
             this.panelActions = new System.Windows.Forms.Panel();
+            this.buttonExport = new App2700.GUI.GlassyPushButton();
+            this.buttonPrint = new App2700.GUI.GlassyPushButton();
             this.buttonStop = new App2700.GUI.GlassyPushButton();
             this.buttonStart = new App2700.GUI.GlassyPushButton();
             this.listViewReadings = new System.Windows.Forms.ListView();
@@ -102,6 +106,8 @@ namespace App2700.GUI.UserControls
             // 
             // panelActions
             // 
+            this.panelActions.Controls.Add(this.buttonExport);
+            this.panelActions.Controls.Add(this.buttonPrint);
             this.panelActions.Controls.Add(this.buttonStop);
             this.panelActions.Controls.Add(this.buttonStart);
             this.panelActions.Dock = System.Windows.Forms.DockStyle.Right;
@@ -137,6 +143,34 @@ namespace App2700.GUI.UserControls
             this.buttonStop.Size = new System.Drawing.Size(70, 60);
             this.buttonStop.TabIndex = 1;
             this.buttonStop.Click += new System.EventHandler(this.buttonStop_Click);
+            // 
+            // buttonPrint
+            // 
+            this.buttonPrint.BackColor = System.Drawing.Color.Transparent;
+            this.buttonPrint.Caption = "Print";
+            this.buttonPrint.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.buttonPrint.ForeColor = System.Drawing.Color.Navy;
+            this.buttonPrint.HighlightCaptionColor = System.Drawing.Color.Blue;
+            this.buttonPrint.HighlightColor = System.Drawing.Color.DeepSkyBlue;
+            this.buttonPrint.Location = new System.Drawing.Point(7, 139);
+            this.buttonPrint.Name = "buttonPrint";
+            this.buttonPrint.Size = new System.Drawing.Size(70, 60);
+            this.buttonPrint.TabIndex = 10;
+            this.buttonPrint.Click += new System.EventHandler(this.buttonPrint_Click);
+            // 
+            // buttonExport
+            // 
+            this.buttonExport.BackColor = System.Drawing.Color.Transparent;
+            this.buttonExport.Caption = "Export";
+            this.buttonExport.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.buttonExport.ForeColor = System.Drawing.Color.Navy;
+            this.buttonExport.HighlightCaptionColor = System.Drawing.Color.Blue;
+            this.buttonExport.HighlightColor = System.Drawing.Color.DeepSkyBlue;
+            this.buttonExport.Location = new System.Drawing.Point(7, 205);
+            this.buttonExport.Name = "buttonExport";
+            this.buttonExport.Size = new System.Drawing.Size(70, 60);
+            this.buttonExport.TabIndex = 11;
+            this.buttonExport.Click += new System.EventHandler(this.buttonExport_Click);
             // 
             // listViewReadings
             // 
@@ -268,6 +302,16 @@ namespace App2700.GUI.UserControls
                 graphControl.AddPoint(data.DateTime, data.GetBaseValue(), data.GetBaseUnit(),
                     data.Temperature, data.GetTemperatureUnit(), true);
             }
+        }
+
+        private void buttonPrint_Click(object sender, EventArgs e)
+        {
+            ReportMeasurements(listViewReadings, graphControl, labelInfo, false);
+        }
+
+        private void buttonExport_Click(object sender, EventArgs e)
+        {
+            ReportMeasurements(listViewReadings, null, labelInfo, true);
         }
     }
 }
