@@ -29,6 +29,13 @@ namespace App2700.Tests
             return form;
         }
 
+        internal static MainForm LogInWithMeter(MeterStandIn meter)
+        {
+            MainForm form = LogIn("Admin", "admin");
+            Assert.True(Pump(() => GlobalData.MeterInfo != null && GlobalData.MeterInfo.SerialNo == meter.SerialNo, 5000));
+            return form;
+        }
+
         static void AddUser(string user, string password)
         {
             using (UserManager userManager = new UserManager())

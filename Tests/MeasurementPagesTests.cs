@@ -18,18 +18,11 @@ namespace App2700.Tests
             TestSetup.NewDataFolder();
         }
 
-        static MainForm LogInWithMeter(MeterStandIn meter)
-        {
-            MainForm form = MainFormTests.LogIn("Admin", "admin");
-            Assert.True(Pump(() => GlobalData.MeterInfo != null && GlobalData.MeterInfo.SerialNo == meter.SerialNo, 5000));
-            return form;
-        }
-
         [Fact]
         public void LiveReadingsAreListedGraphedRecordedThenFoundInTheDataLog()
         {
             using (MeterStandIn meter = new MeterStandIn())
-            using (MainForm form = LogInWithMeter(meter))
+            using (MainForm form = MainFormTests.LogInWithMeter(meter))
             {
                 Choose(form, "comboBoxMode", MeasurementMode.pH);
                 Find<CheckBox>(form, "checkBoxRecord").Checked = true;
@@ -48,7 +41,7 @@ namespace App2700.Tests
 
                 Click(form, "radioButtonDataLog");
                 ListView sessions = Find<ListView>(form, "listViewSessions");
-                Assert.Equal(1, sessions.Items.Count);
+                Assert.Single(sessions.Items);
                 Assert.Equal("Live", sessions.Items[0].SubItems[3].Text);
                 sessions.Items[0].Selected = true;
                 Click(form, "buttonOpen");
@@ -63,7 +56,7 @@ namespace App2700.Tests
         public void ModeWithNoValueAxisIsListedButNotGraphed()
         {
             using (MeterStandIn meter = new MeterStandIn("DO2700"))
-            using (MainForm form = LogInWithMeter(meter))
+            using (MainForm form = MainFormTests.LogInWithMeter(meter))
             {
                 Choose(form, "comboBoxMode", MeasurementMode.DOPercent);
                 Click(form, "buttonStart");
@@ -79,7 +72,7 @@ namespace App2700.Tests
         public void MetersLogIsRetrievedSavedAndTheSessionRemoved()
         {
             using (MeterStandIn meter = new MeterStandIn())
-            using (MainForm form = LogInWithMeter(meter))
+            using (MainForm form = MainFormTests.LogInWithMeter(meter))
             {
                 Click(form, "radioButtonDataLog");
                 Choose(form, "comboBoxMode", MeasurementMode.Conductivity);
@@ -96,7 +89,7 @@ namespace App2700.Tests
 
                 sessions.Items[0].Selected = true;
                 Click(form, "buttonRemove");
-                Assert.Equal(0, sessions.Items.Count);
+                Assert.Empty(sessions.Items);
                 Assert.False(File.Exists(dataFile));
                 form.Close();
             }

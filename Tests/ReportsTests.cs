@@ -24,13 +24,6 @@ namespace App2700.Tests
             TestSetup.NewDataFolder();
         }
 
-        static MainForm LogInWithMeter(MeterStandIn meter)
-        {
-            MainForm form = MainFormTests.LogIn("Admin", "admin");
-            Assert.True(Pump(() => GlobalData.MeterInfo != null && GlobalData.MeterInfo.SerialNo == meter.SerialNo, 5000));
-            return form;
-        }
-
         static void RetrieveCalibration(MainForm form, CalibrationMode mode)
         {
             Click(form, "radioButtonCalibration");
@@ -109,7 +102,7 @@ namespace App2700.Tests
         public void CalibrationIsShownForConductivityAndForPH()
         {
             using (MeterStandIn meter = new MeterStandIn())
-            using (MainForm form = LogInWithMeter(meter))
+            using (MainForm form = MainFormTests.LogInWithMeter(meter))
             {
                 RetrieveCalibration(form, CalibrationMode.Conductivity);
                 Assert.Equal("1.000", Find<TextBox>(form, "textBoxCellConstant").Text);
@@ -129,7 +122,7 @@ namespace App2700.Tests
         public void MeasurementAndCalibrationReportsArePrinted()
         {
             using (MeterStandIn meter = new MeterStandIn())
-            using (MainForm form = LogInWithMeter(meter))
+            using (MainForm form = MainFormTests.LogInWithMeter(meter))
             {
                 Choose(form, "comboBoxMode", MeasurementMode.pH);
                 Click(form, "buttonStart");
@@ -157,7 +150,7 @@ namespace App2700.Tests
         public void MeasurementsAndCalibrationAreExportedToExcelAndCsv()
         {
             using (MeterStandIn meter = new MeterStandIn())
-            using (MainForm form = LogInWithMeter(meter))
+            using (MainForm form = MainFormTests.LogInWithMeter(meter))
             {
                 Click(form, "radioButtonDataLog");
                 Choose(form, "comboBoxMode", MeasurementMode.mV);
