@@ -67,13 +67,7 @@ namespace App2700.GUI
 
         private void ShowPage(App2700UserControl page)
         {
-            if (!panelContent.Controls.Contains(page))
-            {
-                panelContent.Controls.Clear();
-                panelContent.Controls.Add(page);
-                page.Dock = DockStyle.Fill;
-                page.OnPageAssociated(this);
-            }
+            App2700UserControl.ShowPage(panelContent, page, this);
         }
 
         private void radioButtonLive_Click(object sender, EventArgs e)

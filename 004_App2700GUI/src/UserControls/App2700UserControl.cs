@@ -22,6 +22,24 @@ namespace App2700.GUI.UserControls
         }
 
         /// <summary>
+        /// Shows the page in the panel, as the window's or a page's own page.
+        /// </summary>
+        public static void ShowPage(Panel panelContent, App2700UserControl dialog, MainForm window)
+        {
+            // Re-selecting the shown page does nothing, so OnPageAssociated runs once per switch
+            // and keeps that page's state.
+            if (!panelContent.Controls.Contains(dialog))
+            {
+                // Clearing only detaches the previous page; it stays in its field for reuse,
+                // undisposed.
+                panelContent.Controls.Clear();
+                panelContent.Controls.Add(dialog);
+                dialog.Dock = DockStyle.Fill;
+                dialog.OnPageAssociated(window);
+            }
+        }
+
+        /// <summary>
         /// Lists the measurements, with the columns of the first; other records are left out.
         /// </summary>
         protected static void ShowMeasurements(ListView listView, IEnumerable<DeviceResponse> records)

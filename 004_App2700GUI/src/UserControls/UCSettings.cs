@@ -34,17 +34,7 @@ namespace App2700.GUI.UserControls
 
         private void ShowDialog(App2700UserControl dialog)
         {
-            // Re-selecting the shown page does nothing, so OnPageAssociated runs once per switch
-            // and keeps that page's state.
-            if (!panelContent.Controls.Contains(dialog))
-            {
-                // Clearing only detaches the previous page; it stays in its field for reuse,
-                // undisposed.
-                panelContent.Controls.Clear();
-                panelContent.Controls.Add(dialog);
-                dialog.Dock = DockStyle.Fill;
-                dialog.OnPageAssociated(ApplicationWindow);
-            }
+            ShowPage(panelContent, dialog, ApplicationWindow);
         }
 
         private void radioButtonCommSettings_CheckedChanged(object sender, EventArgs e)
