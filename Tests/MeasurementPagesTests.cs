@@ -69,6 +69,27 @@ namespace App2700.Tests
         }
 
         [Fact]
+        public void LeavingLiveReadingsStopsThemSoTheLogIsRetrieved()
+        {
+            using (MeterStandIn meter = new MeterStandIn("DO2700"))
+            using (MainForm form = MainFormTests.LogInWithMeter(meter))
+            {
+                Choose(form, "comboBoxMode", MeasurementMode.DOmgl);
+                Click(form, "buttonStart");
+                Assert.True(Pump(() => Find<ListView>(form, "listViewReadings").Items.Count >= 1, 5000));
+                Control stop = Find<Control>(form, "buttonStop");
+
+                Click(form, "radioButtonDataLog");
+                // Readings still streaming would keep the log's retrieval waiting for ever.
+                Assert.False(stop.Enabled);
+                Choose(form, "comboBoxMode", MeasurementMode.DOmgl);
+                Click(form, "buttonRetrieve");
+                Assert.Equal(3, Find<ListView>(form, "listViewReadings").Items.Count);
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void MetersLogIsRetrievedSavedAndTheSessionRemoved()
         {
             using (MeterStandIn meter = new MeterStandIn())

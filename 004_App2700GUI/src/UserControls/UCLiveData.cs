@@ -218,6 +218,19 @@ namespace App2700.GUI.UserControls
             ShowMeasurementModes(comboBoxMode);
         }
 
+        /// <summary>
+        /// Readings left streaming would hold the meter from the other pages, so leaving the page
+        /// stops them.
+        /// </summary>
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            if (Parent == null && buttonStop.Enabled)
+            {
+                buttonStop_Click(this, EventArgs.Empty);
+            }
+        }
+
         private void comboBoxMode_DropDown(object sender, EventArgs e)
         {
             ShowMeasurementModes(comboBoxMode);
