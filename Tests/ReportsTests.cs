@@ -167,6 +167,8 @@ namespace App2700.Tests
                 Assert.Equal(4, csv.Length);
 
                 RetrieveCalibration(form, CalibrationMode.DOmgl);
+                // The title names the calibration shown, not the mode chosen since.
+                Find<ComboBox>(form, "comboBoxCalibrationMode").SelectedItem = CalibrationMode.TDS;
                 string[] calibrationExcel = Export(form, 1);
                 Assert.Equal("Calibration Report - DO (mg/l)", calibrationExcel[0]);
                 Assert.Contains("Cal Values\t8.26 mg/L", calibrationExcel);

@@ -30,6 +30,7 @@ namespace App2700.GUI.UserControls
         private UCResistivityCalibrationData resistivityCalibrationData;
 
         private CalibrationData calibration;
+        private CalibrationMode calibrationMode;
 
         protected override void Dispose(bool disposing)
         {
@@ -245,6 +246,7 @@ namespace App2700.GUI.UserControls
             try
             {
                 calibration = DataManager.CurrentInstance.RetrieveCalibrationData(mode) as CalibrationData;
+                calibrationMode = mode;
             }
             finally
             {
@@ -289,7 +291,7 @@ namespace App2700.GUI.UserControls
         private PrintManager NewCalibrationReport()
         {
             PrintManager report = NewReport(ReportType.CalibrationReport, "Calibration Report - " +
-                Utility.GetCalibrationModeDisplayName((CalibrationMode)comboBoxCalibrationMode.SelectedItem));
+                Utility.GetCalibrationModeDisplayName(calibrationMode));
             report.CalibrationDetails = calibration;
             return report;
         }
