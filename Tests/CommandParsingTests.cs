@@ -7,7 +7,7 @@ using Xunit;
 namespace App2700.Tests
 {
     /// <summary>
-    /// Each command's ParseResponse on lines in the formats of METER.md.
+    /// Each command's ParseResponse on lines as the meter sends them.
     /// </summary>
     public class CommandParsingTests
     {

@@ -1,6 +1,19 @@
 // Stand-in for the bench meter: not the meter's firmware, only enough of it for the program to
-// run against. It speaks the serial protocol of ../shared/METER.md on its standard input and
-// output, which socat joins to a pseudo-terminal that the program opens as its serial port:
+// run against. It speaks the meter's serial protocol on its standard input and output, which socat
+// joins to a pseudo-terminal that the program opens as its serial port.
+//
+// The commands are those of 001_App2700Commands, each ended by a carriage return; every reply line
+// ends with one too, and '>' is the prompt that ends a reply:
+//   SYSTEM           model,serial,software revision,NIST,change imminent then the prompt
+//   GETMEAS m, s     no prompt; a reading of mode m every s seconds until STOPMEAS:
+//                    yyyy-MM-dd, HH:mm:ss,Sn,value,unit,<mode's fields>temperature,C,ATC
+//   STOPMEAS         the prompt
+//   GETLOG m         the log of mode m, one line a reading:
+//                    position,tag,Sn,yyyy-MM-dd, HH:mm:ss,value,unit,<mode's fields>temperatureC
+//                    then the prompt
+//   GETCAL c         yyyy-MM-dd, HH:mm:ss,<calibration c's fields> then the prompt
+// The modes' and calibrations' fields are the tables below, as their ParseResponse reads them.
+// socat runs it so:
 //
 //   socat PTY,link=/tmp/ttyApp2700,raw,echo=0 EXEC:"mono MeterStub.exe PC2700 27001234",pty,raw,echo=0
 //
