@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using Common.Services;
 using Library.Graph;
@@ -61,6 +62,51 @@ namespace App2700.Tests
                 Assert.Equal(0, graph.XAxisDefiniton.StartValue);
                 Assert.Equal(600, graph.XAxisDefiniton.EndValue);
                 Assert.Equal(new float[] { 30, 60, 120, 150, 300, 600 }, GraphUtil.GetIntervals(0, 600));
+
+                // A reading that comes while zoomed in brings back the whole range, and no more.
+                graph.EnableZoom = true;
+                ((ToolStrip)graph.Controls["toolStrip1"]).Items["toolStripButtonZoomIn"].PerformClick();
+                graph.AddPoint(new DateTime(2026, 12, 13, 15, 9, 55), 7.2f, Unit.pH, 25, Unit.C, false);
+                Assert.Equal(600, graph.XAxisDefiniton.EndValue);
+            }
+        }
+
+        [Fact]
+        public void ValueAxisFollowsTheLargestReadingSinceTheGraphWasCleared()
+        {
+            using (GraphControl graph = new GraphControl())
+            {
+                DateTime start = new DateTime(2026, 12, 13, 15, 0, 0);
+                graph.GraphDefinition = GraphUtil.GetGraphDefinition(MeasurementMode.Conductivity);
+                graph.XAxisDefiniton = GraphUtil.GetXAxisDefinition(0);
+                graph.YAxis1Definiton = GraphUtil.GetYAxisDefinition(MeasurementMode.Conductivity, 1413);
+                graph.AddPoint(start, 1413, Unit.uS, 25, Unit.C, false);
+
+                // A new start in pH clears the graph and sets its axes again.
+                graph.ClearGrpah();
+                graph.XAxisDefiniton = GraphUtil.GetXAxisDefinition(0);
+                graph.YAxis1Definiton = GraphUtil.GetYAxisDefinition(MeasurementMode.pH, 7);
+                graph.AddPoint(start.AddSeconds(10), 12, Unit.pH, 25, Unit.C, false);
+                graph.AddPoint(start.AddSeconds(15), 9, Unit.pH, 25, Unit.C, false);
+                Assert.Equal(14, graph.YAxis1Definiton.EndValue);
+            }
+        }
+
+        [Fact]
+        public void GraphIsDrawnBeforeItsAxesAndWithoutTheTemperatureAxis()
+        {
+            using (GraphControl graph = new GraphControl())
+            using (Bitmap bitmap = new Bitmap(graph.Width, graph.Height))
+            {
+                // Painted before any axis is set, as after ClearGrpah, it draws nothing.
+                graph.DrawToBitmap(bitmap, new Rectangle(Point.Empty, graph.Size));
+
+                // With no temperature axis, the readings alone are drawn.
+                graph.GraphDefinition = GraphUtil.GetGraphDefinition(MeasurementMode.pH);
+                graph.XAxisDefiniton = GraphUtil.GetXAxisDefinition(0);
+                graph.YAxis1Definiton = GraphUtil.GetYAxisDefinition(MeasurementMode.pH, 7);
+                graph.AddPoint(new DateTime(2026, 12, 13, 15, 0, 0), 7, Unit.pH, 25, Unit.C, false);
+                graph.GetAsImage().Dispose();
             }
         }
 

@@ -177,6 +177,10 @@ namespace Library.Graph
 
 			DrawGraph(arg.Graphics, graphBound);
 
+			// With no time axis yet nothing was drawn, and there is nothing to zoom.
+			if (xDef == null)
+				return;
+
 			// Enable zoom buttons if: visible range is more than two minutes and zoom out is possible.
 			toolStripButtonZoomIn.Enabled = (XAxisDefiniton.EndValue - XAxisDefiniton.StartValue) > 120;
 			toolStripButtonZoomOut.Enabled = (XAxisDefiniton.StartValue > 0 || XAxisDefiniton.EndValue < maximumX);
@@ -347,6 +351,7 @@ namespace Library.Graph
 			}
 
 			maximumX = 0;
+			maximumY = float.MinValue;
 
 			pictureBoxLeftIndicator.Visible = false;
 			pictureBoxRightIndicator.Visible = false;
@@ -400,6 +405,7 @@ namespace Library.Graph
 
 			areaCalculated = false;
 			DrawGraph(g, bound);
+			g.Dispose();
 			image = bmap;
 
 			areaCalculated = false;
@@ -429,7 +435,7 @@ namespace Library.Graph
 					// lastDrawnX receives the pixel X of the last value point that was processed.
 					lastDrawnX = DrawLineGraph(g, gDef.Y1ScalePen, dataPoints1, y1Def);
 
-					if (toolStripButtonShowTemperature.Checked)
+					if (toolStripButtonShowTemperature.Checked && y2Def != null)
 						DrawLineGraph(g, gDef.Y2ScalePen, dataPoints2, y2Def);
 
 					if (showCursor && dataPoints1.Count > 0 && toolStripButtonCursorInfo.Checked)
@@ -464,6 +470,7 @@ namespace Library.Graph
 
 			Graphics g = CreateGraphics();
 			RectangleF regionBound = Region.GetBounds(g);
+			g.Dispose();
 
 			// The space reserved below the plot holds the X scale and its labels.
 			int height = ((int) regionBound.Height) - (offset.Top + offset.Bottom + gDef.XScaleHeight) - 10;
@@ -525,9 +532,9 @@ namespace Library.Graph
 
 			float maxValue;
 
-			// When the start is negative, the range is taken as the sum of both magnitudes.
+			// When the start is negative, the range is the start's magnitude plus the end.
 			if (axisDef.StartValue < 0)
-				maxValue = System.Math.Abs(axisDef.StartValue) + System.Math.Abs(axisDef.EndValue);
+				maxValue = System.Math.Abs(axisDef.StartValue) + axisDef.EndValue;
 			else
 				maxValue = axisDef.EndValue - axisDef.StartValue;
 
@@ -1167,9 +1174,9 @@ namespace Library.Graph
 		}
 
 		/// <summary>
-		/// This doubles the visible width starting from the current start, or restores the full 0
-		/// to initialEndValue once twice the width would exceed it. Zoom mode ends when the full
-		/// range is back.
+		/// This doubles the visible width starting from the current start, moved back where it
+		/// would end past initialEndValue, or restores the full 0 to initialEndValue once twice
+		/// the width would exceed it. Zoom mode ends when the full range is back.
 		/// </summary>
 		private void toolStripButtonZoomOut_Click(object sender, EventArgs e)
 		{
@@ -1182,7 +1189,7 @@ namespace Library.Graph
 				float newStart;
 				if (additionToRange <= initialEndValue)
 				{
-					newEnd = xDef.StartValue + additionToRange;
+					newEnd = System.Math.Min(initialEndValue, xDef.StartValue + additionToRange);
 					newStart = newEnd - additionToRange;
 					if (newStart < 0)
 					{

@@ -20,9 +20,8 @@ namespace Library.Graph
         public static AxisDefinition GetXAxisDefinition(float xValue)
         {
 
-            // The body runs at least once, so a call always moves the limit: a zero value resets
-            // it to 120, and any other value adds 120 even when the current limit already covers
-            // the value. With the limit at 240 and a value of 100, the result is 360.
+            // A zero value resets the limit to 120; any other value moves it only as far as it
+            // must to cover the value, so with the limit at 240 a value of 100 leaves it at 240.
             do
             {
                 // A value of exactly zero marks the start of a new chart and is the only way the
@@ -31,7 +30,7 @@ namespace Library.Graph
                 {
                     nextXLimit = 120;
                 }
-                else
+                else if (nextXLimit < xValue)
                 {
                     // Steps of 120 seconds (two minutes). For a value of 300 after a reset, the
                     // limit goes 120, 240, 360 and stops at 360.
