@@ -176,6 +176,10 @@ namespace App2700.Tests
                 string[] calibrationCsv = Export(form, 2);
                 Assert.Equal("Parameter, Value", calibrationCsv[0]);
                 Assert.Contains("Cal Pressure,760 mmHg", calibrationCsv);
+
+                // A value with commas stays one CSV field.
+                RetrieveCalibration(form, CalibrationMode.pH);
+                Assert.Contains("Cal Ph Values,\"4.01, 7.00, 10.01\"", Export(form, 2));
                 form.Close();
             }
         }

@@ -77,7 +77,7 @@ namespace App2700.GUI
         /// </summary>
         private System.ComponentModel.IContainer components = null;
       
-        public PrintManager(System.ComponentModel.IContainer container)
+        public PrintManager(System.ComponentModel.IContainer container) : this()
         {
             ///
             /// Required for Windows.Forms Class Composition Designer support
@@ -92,13 +92,18 @@ namespace App2700.GUI
         /// </summary>
         protected override void Dispose( bool disposing )
         {
-            // Only the designer container is disposed here.
+            // textFont is not disposed, as it may be the list view's own font.
             if( disposing )
             {
                 if(components != null)
                 {
                     components.Dispose();
                 }
+                printDocument.Dispose();
+                setupDialog.Dispose();
+                previewDialog.Dispose();
+                printDialog.Dispose();
+                titleFont.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -709,6 +714,7 @@ namespace App2700.GUI
             }
 
             b.Dispose();
+            boldFont.Dispose();
         }
 
         /// <summary>
@@ -844,7 +850,7 @@ namespace App2700.GUI
 
             foreach (ColumnHeader header in ListViewToPrint.Columns)
             {
-                text = text + header.Text + ",";
+                text = text + CsvField(header.Text) + ",";
             }
 
             // The trailing comma is removed. This needs at least one column, because Remove with a
@@ -857,7 +863,7 @@ namespace App2700.GUI
 
                 foreach (ListViewItem.ListViewSubItem subItem in item.SubItems)
                 {
-                    text = text + subItem.Text + ",";
+                    text = text + CsvField(subItem.Text) + ",";
                 }
 
                 // The trailing comma is removed from each row the same way. An item always has at
@@ -899,11 +905,22 @@ namespace App2700.GUI
             {
                 foreach (KeyValuePair<string, string> item in CalibrationDetails.GetDataValues())
                 {
-                    sw.WriteLine(item.Key + "," + item.Value);
+                    sw.WriteLine(CsvField(item.Key) + "," + CsvField(item.Value));
                 }
             }            
 
             sw.Close();
+        }
+
+        /// <summary>
+        /// A CSV field: text with a comma, a quote or a line break is quoted, its quotes doubled,
+        /// so it stays one column.
+        /// </summary>
+        private static string CsvField(string text)
+        {
+            if (string.IsNullOrEmpty(text) || text.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0)
+                return text;
+            return "\"" + text.Replace("\"", "\"\"") + "\"";
         }
 
         /// <summary>
