@@ -52,6 +52,10 @@ namespace App2700.Tests
             Assert.Equal(760f, dop.PressureValue);
             Assert.Equal("mmHg", dop.PressureUnit);
 
+            // A time that follows its date's comma with no space is read all the same.
+            Assert.Equal(WhenTime, ((MeasurementData)CommandFactory.GetOnlineDataRetrievalCommand(MeasurementMode.mV)
+                .ParseResponse("2026-12-13,15:30:05,S1,120.5,mV,25.0,C,ATC")).DateTime);
+
             GlobalData.SampleInterval = "1";
             ICommand mv = CommandFactory.GetOnlineDataRetrievalCommand(MeasurementMode.mV);
             Assert.Null(mv.ParseResponse(When + ",S1,7.01,pH,-2.5,mV,25.0,C,ATC"));

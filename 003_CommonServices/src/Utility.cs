@@ -81,7 +81,7 @@ namespace Common.Services
 
     public static DateTime GetDateTimeValue(string date, string time)
     {
-      return GetDateTimeValue(date + time);
+      return GetDateTimeValue(date + " " + time);
     }
 
     public static DateTime GetDateTimeValue(string dateTime)
