@@ -82,10 +82,18 @@ namespace App2700.Core
 
         private void DeviceTimer_Handler(Object sender, ElapsedEventArgs arg)
         {
-            if (commandInProgress == false)
+            // The check and the set are one step, so two handlers never check at once.
+            bool checkNow = false;
+            lock (deviceTimer)
             {
-                commandInProgress = true;
-
+                if (commandInProgress == false)
+                {
+                    commandInProgress = true;
+                    checkNow = true;
+                }
+            }
+            if (checkNow)
+            {
                 DeviceResponse retData = null;
                 try
                 {

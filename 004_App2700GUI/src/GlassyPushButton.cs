@@ -314,6 +314,7 @@ namespace App2700.GUI
 			brush2.Dispose();
 			pen.Dispose();
 			roundRect.Dispose();
+			reflectionRect.Dispose();
 		}
 
 		protected virtual void DrawMouseOverStyle(Graphics g)
@@ -352,6 +353,7 @@ namespace App2700.GUI
 			brush2.Dispose();
 			pen.Dispose();
 			roundRect.Dispose();
+			reflectionRect.Dispose();
 		}
 
 		/// <summary>
@@ -457,6 +459,7 @@ namespace App2700.GUI
 					{
 						graphics1.Dispose();
 					}
+					attributes1.Dispose();
 				}
 			}
 

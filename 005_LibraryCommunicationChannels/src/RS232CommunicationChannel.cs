@@ -265,9 +265,8 @@ namespace Library.CommunicationChannels
             {
                 StreamWriter fileWriter = GetDeviceDataWriter();
 
-                // The hh format is a 12-hour clock with no AM/PM, so morning and evening entries
-                // look alike.
-                fileWriter.WriteLine(string.Format("{0} : {1}", DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss"), message));
+                // The HH format is a 24-hour clock, so morning and evening entries differ.
+                fileWriter.WriteLine(string.Format("{0} : {1}", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), message));
                 fileWriter.Close();
             }
             catch (Exception)
@@ -286,10 +285,10 @@ namespace Library.CommunicationChannels
                 WriteDeviceData(msg);
             }
 
-            comPort.Write(msg);
             // Partial data left over from the previous reply is dropped so it cannot join the
-            // start of the next reply.
+            // start of the next reply; this comes before Write so the reply itself is kept.
             buffer = string.Empty;
+            comPort.Write(msg);
         }
 
         #endregion ICommunicationChannel Members
