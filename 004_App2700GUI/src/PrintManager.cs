@@ -82,9 +82,8 @@ namespace App2700.GUI
             ///
             /// Required for Windows.Forms Class Composition Designer support
             ///
+            // this() has already run InitializeComponent.
             container.Add(this);
-            InitializeComponent();
-
         }
 
         /// <summary> 
